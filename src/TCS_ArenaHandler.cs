@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TCS_ArenaHandler : MonoBehaviour {
+
+	public GameObject playerVehicle;
+
+}
