@@ -133,7 +133,7 @@ public class TCS_GameplayHandler : MonoBehaviour {
                 TCS_TrafficPooling.Instance.playerVehicle = player.transform;
                 TCS_CoinsPooling.Instance.playerVehicle = player.transform;
 
-                player.GetComponent<Rigidbody>().AddRelativeForce(player.transform.forward * 100f, ForceMode.Acceleration);
+                player.GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * 100f, ForceMode.Acceleration);
                 player.GetComponent<RCC_CarControllerV3>().highspeedsteerAngle = 15f;
                 vehicleCamera.SetPlayerCar(player.gameObject);
                 vehicleCamera.distance = 6.5f;
@@ -197,8 +197,9 @@ public class TCS_GameplayHandler : MonoBehaviour {
 
     IEnumerator DelayedGameOver(GameOverState state)
     {
-        FindObjectOfType<TCS_UAdsWatchVideoToContinue>().ShowContent();
-        // During these 6 seconds the continue offer is shown, and ContinueToGame can stop this
+        if (cooldownTimeForVideoAd >= 60f && state != GameOverState.Win)
+            FindObjectOfType<TCS_UAdsWatchVideoToContinue>().ShowContent();
+        // During these 6 seconds any continue offer is shown, and ContinueToGame can stop this
         // coroutine before the panel appears and the game pauses.
         yield return new WaitForSeconds(6f);
 

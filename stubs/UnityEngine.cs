@@ -114,12 +114,12 @@ namespace UnityEngine
 	{
 		public Vector3 position;
 		public Quaternion rotation;
-		public Vector3 forward => new() { z = 1f };
 	}
 
 	public struct Vector3
 	{
 		public float z;
+		public static Vector3 forward => new() { z = 1f };
 
 		public static Vector3 operator *(Vector3 a, float d) => new() { z = a.z * d };
 	}

@@ -15,7 +15,6 @@ public class GameplayTests
 		OnPlayerDied += () => died = true;
 	}
 
-	// Starts the example's level and checks the play counts.
 	static void Play(GameType gameType, DayType dayType = DayType.day)
 	{
 		string key = new[] { "FreeRoamPlays", "TotalHighwayPlays", "TotalArenaPlays" }[(int)gameType];
@@ -71,7 +70,7 @@ public class GameplayTests
 			Engine.Frame(5.5f);
 			Assert.False(panel.content.activeSelf || died);
 			Engine.Frame(0.5f);
-			Assert.Equal((true, true, true, true, new[] { "Out Of Battery", "Game Over", "You Win" }[state], "0", 0f, state != 0), (FindObjectOfType<TCS_UAdsWatchVideoToContinue>().content.activeSelf, panel.content.activeSelf, died, AudioListener.pause, panel.titleText.text, panel.coinsText.text, Time.timeScale, car.engineRunning));
+			Assert.Equal((state != 2, true, true, true, new[] { "Out Of Battery", "Game Over", "You Win" }[state], "0", 0f, state != 0), (FindObjectOfType<TCS_UAdsWatchVideoToContinue>().content.activeSelf, panel.content.activeSelf, died, AudioListener.pause, panel.titleText.text, panel.coinsText.text, Time.timeScale, car.engineRunning));
 		}
 	}
 
