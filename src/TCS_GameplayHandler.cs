@@ -76,9 +76,9 @@ public class TCS_GameplayHandler : MonoBehaviour {
                 l.flare = null;
             }
 
-            Camera[] camers = FindObjectsOfType<Camera>();
+            Camera[] cameras = FindObjectsOfType<Camera>();
 
-            foreach (Camera ca in camers)
+            foreach (Camera ca in cameras)
             {
                 if (ca.GetComponent<FlareLayer>())
                     ca.GetComponent<FlareLayer>().enabled = false;
@@ -119,9 +119,9 @@ public class TCS_GameplayHandler : MonoBehaviour {
 
                 vehicleCamera.SetPlayerCar(player.gameObject);
 
-                int totalFreeeRoamPlayeTimes = PlayerPrefs.GetInt("FreeRoamPlays");
-                totalFreeeRoamPlayeTimes += 1;
-                PlayerPrefs.SetInt("FreeRoamPlays", totalFreeeRoamPlayeTimes);
+                int totalFreeRoamPlayTimes = PlayerPrefs.GetInt("FreeRoamPlays");
+                totalFreeRoamPlayTimes += 1;
+                PlayerPrefs.SetInt("FreeRoamPlays", totalFreeRoamPlayTimes);
 
                 gameStarted = true;
 
