@@ -96,7 +96,7 @@ public class TCS_GameplayHandler : MonoBehaviour {
     private void SpawnPlayer(int carIndex)
     {
         // Instantiating selected vehicle...
-        GameObject player = (GameObject)Instantiate(TCS_PlayerVehicles.Instance.vehicles[carIndex].vehicle.gameObject, spawnPoint.position, spawnPoint.rotation);
+        GameObject player = Instantiate(TCS_PlayerVehicles.Instance.vehicles[carIndex].vehicle.gameObject, spawnPoint.position, spawnPoint.rotation);
         // DontRequireReceiver keeps vehicles without this handler from raising an error.
         player.SendMessage("EnableController", SendMessageOptions.DontRequireReceiver);
 
@@ -117,7 +117,7 @@ public class TCS_GameplayHandler : MonoBehaviour {
         {
             case GameType.freeRoamMode:
 
-                vehicleCamera.SetPlayerCar(player.gameObject);
+                vehicleCamera.SetPlayerCar(player);
 
                 int totalFreeRoamPlayTimes = PlayerPrefs.GetInt("FreeRoamPlays");
                 totalFreeRoamPlayTimes += 1;
@@ -135,7 +135,7 @@ public class TCS_GameplayHandler : MonoBehaviour {
 
                 player.GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * 100f, ForceMode.Acceleration);
                 player.GetComponent<RCC_CarControllerV3>().highspeedsteerAngle = 15f;
-                vehicleCamera.SetPlayerCar(player.gameObject);
+                vehicleCamera.SetPlayerCar(player);
                 vehicleCamera.distance = 6.5f;
                 vehicleCamera.height = 7.5f;
                 vehicleCamera.reverseCam = false;
@@ -151,7 +151,7 @@ public class TCS_GameplayHandler : MonoBehaviour {
             case GameType.arenaMode:
 
                 TCS_ArenaHandler k = FindObjectOfType<TCS_ArenaHandler>();
-                k.playerVehicle = player.gameObject; 
+                k.playerVehicle = player; 
 
                 int totalArenaPlayTimes = PlayerPrefs.GetInt("TotalArenaPlays");
                 totalArenaPlayTimes += 1;

@@ -19,13 +19,13 @@ namespace UnityEngine
 		public static T[] FindObjectsOfType<T>() => GameObject.scene.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<T>().ToArray();
 		public static T FindObjectOfType<T>() => FindObjectsOfType<T>().FirstOrDefault();
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			GameObject copy = new(original.name + "(Clone)");
 			copy.transform.position = position;
-			foreach (Component c in ((GameObject)original).components)
+			foreach (Component c in (original as GameObject).components)
 				copy.Add((Component)c.MemberwiseClone());
-			return copy;
+			return copy as T;
 		}
 	}
 
@@ -45,7 +45,6 @@ namespace UnityEngine
 				Add((Component)System.Activator.CreateInstance(t));
 		}
 
-		public GameObject gameObject => this;
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 		public T AddComponent<T>() where T : Component, new() => Add(new T());
 		public void SetActive(bool value) => activeSelf = value;
