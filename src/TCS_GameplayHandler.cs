@@ -150,8 +150,7 @@ public class TCS_GameplayHandler : MonoBehaviour {
 
             case GameType.arenaMode:
 
-                TCS_ArenaHandler k = FindObjectOfType<TCS_ArenaHandler>();
-                k.playerVehicle = player; 
+                FindObjectOfType<TCS_ArenaHandler>().playerVehicle = player; 
 
                 int totalArenaPlayTimes = PlayerPrefs.GetInt("TotalArenaPlays");
                 totalArenaPlayTimes += 1;
